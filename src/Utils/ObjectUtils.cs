@@ -221,9 +221,7 @@ namespace GisCore.Utils
             }
             if (type.IsArray)
             {
-                // Relies on Type.GetType with a name that is not assembly-qualified, so element
-                // types outside mscorlib or the calling assembly come back null.
-                Type elementType = Type.GetType(type.FullName.Replace("[]", string.Empty));
+                Type elementType = type.GetElementType();
                 var array = obj as Array;
                 Array copied = Array.CreateInstance(elementType, array.Length);
                 for (int i = 0; i < array.Length; i++)

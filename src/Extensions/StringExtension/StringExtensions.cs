@@ -436,9 +436,8 @@ namespace GisCore.Extensions.StringExtension
             // Both paths must be absolute, or the Uri constructor throws.
             Uri dir = new Uri(path1);
             Uri full = new Uri(path2);
-            // The result is path1 relative to path2, the reverse of the parameter order, and it
-            // stays URI-escaped, so spaces appear as %20.
-            string rel = full.MakeRelativeUri(dir).ToString();
+            // The result is path1 relative to path2, the reverse of the parameter order.
+            string rel = Uri.UnescapeDataString(full.MakeRelativeUri(dir).ToString());
             return rel.Replace('/', '\\');
         }
 
