@@ -48,5 +48,16 @@ namespace GisCore.Tests
                 Assert.Equal(typeof(SamplePlugin).FullName, plugin.Id);
             }
         }
+
+        [Fact]
+        public void DisposeRunsOnce()
+        {
+            var plugin = new SamplePlugin();
+
+            plugin.Dispose();
+            plugin.Dispose();
+
+            Assert.Equal(1, plugin.Disposals);
+        }
     }
 }
