@@ -8,7 +8,8 @@ namespace GisCore.Tests
         [Fact]
         public void WgsConvertsToJtskAndBack()
         {
-            // Figures from PROJ's Krovak (EPSG:5514 with the axes made positive) for this point.
+            // PROJ's Krovak (cs2cs, same Bessel ellipsoid and TOWGS84 shift) gives these figures with
+            // both signs turned.
             double[] jtsk = CoordinateConverter.WGSToJtskConvert(new[] { 14.42, 50.09 });
 
             Assert.Equal(742860.13, jtsk[0], 2);
