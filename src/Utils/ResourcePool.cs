@@ -46,6 +46,7 @@ namespace GisCore.Utils
             lock (freeResource)
             {
                 freeResource.Enqueue(resource);
+                System.Threading.Monitor.Pulse(freeResource);
             }
         }
 
