@@ -28,16 +28,21 @@ namespace GisCore.Tests
         }
 
         [Fact]
-        public void ParseDoubleFallsBackToEnUsUnderACommaDecimalCulture()
+        public void ParseDoubleReadsEitherDecimalSeparatorUnderAnyCulture()
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             try
             {
-                Thread.CurrentThread.CurrentCulture = new CultureInfo("cs-CZ");
+                // de-DE groups with a point and en-US with a comma; neither is read as a group here.
+                foreach (string name in new[] { "cs-CZ", "de-DE", "en-US" })
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo(name);
 
-                Assert.Equal(2.75, "2,75".ParseDouble());
-                Assert.Equal(2.75, "2.75".ParseDouble());
-                Assert.Equal(2.75, "2.75".ParseDouble(0));
+                    Assert.Equal(2.75, "2,75".ParseDouble());
+                    Assert.Equal(2.75, "2.75".ParseDouble());
+                    Assert.Equal(2.75, "2,75".ParseDouble(0));
+                    Assert.Equal(2.75, "2.75".ParseDouble(0));
+                }
             }
             finally
             {

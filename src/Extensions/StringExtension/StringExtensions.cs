@@ -111,10 +111,9 @@ namespace GisCore.Extensions.StringExtension
         public static double ParseDouble(this string value)
         {
             double result;
-            // The current culture is tried first, and en-US only as a fallback. Under a
-            // comma-decimal culture "1.5" may parse through group separators to a different value
-            // and never reach the fallback.
-            if (!double.TryParse(value, out result))
+            // The current culture is tried first, without group separators, and en-US only as a
+            // fallback, so "1.5" under a comma-decimal culture reaches the fallback.
+            if (!double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out result))
                 result = double.Parse(value.Replace(',', '.'), new CultureInfo("en-US", false));
             return result;
         }
@@ -143,7 +142,7 @@ namespace GisCore.Extensions.StringExtension
             double result;
             // Same two-step order as the throwing overload; the fallback uses NumberStyles.Any, so
             // currency symbols and exponents are accepted there.
-            if (!double.TryParse(value, out result))
+            if (!double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out result))
                 if (!double.TryParse(value.Replace(',', '.'), NumberStyles.Any, new CultureInfo("en-US", false), out result))
                     result = def;
 
