@@ -68,6 +68,30 @@ namespace GisCore.Tests
         }
 
         [Fact]
+        public void AnItemGivenBackWakesAGetThatWaitsBehindAWait()
+        {
+            // Release and Add each give an item back; Wait leaves it free, so Get must wake too.
+            foreach (Action<ResourcePool<string>, string> giveBack in new Action<ResourcePool<string>, string>[] { (p, i) => p.Release(i), (p, i) => p.Add(i) })
+            {
+                var pool = new ResourcePool<string>();
+                pool.Add("a");
+                string item = pool.Get();
+
+                Task waited = Task.Factory.StartNew(() => pool.Wait(), TaskCreationOptions.LongRunning);
+                Assert.False(waited.Wait(200));
+                Task<string> taken = Task.Factory.StartNew(() => pool.Get(), TaskCreationOptions.LongRunning);
+                Assert.False(taken.Wait(200));
+
+                giveBack(pool, item);
+
+                Assert.True(taken.Wait(Patience));
+                // Get may take the item before Wait sees it free, so Wait ends with the next one.
+                pool.Add("b");
+                Assert.True(waited.Wait(Patience));
+            }
+        }
+
+        [Fact]
         public void ReleaseOfAnItemNeverHandedOutIsFalse()
         {
             var pool = new ResourcePool<string>();

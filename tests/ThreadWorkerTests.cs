@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Threading;
+using System.Threading.Tasks;
 using GisCore.Utils;
 using Xunit;
 
@@ -55,6 +56,23 @@ namespace GisCore.Tests
             var completed = Run(new ThreadWorker(), (s, e) => { throw new InvalidOperationException("failed"); }, null);
 
             Assert.IsType<InvalidOperationException>(completed.Error);
+        }
+
+        [Fact]
+        public void TheEndOfTheJobWakesEveryWaiter()
+        {
+            var gate = new ManualResetEvent(false);
+            Run(new ThreadWorker(), (s, e) => gate.WaitOne(), null, w =>
+            {
+                // Own threads, so neither waiter waits for a free pool thread to start.
+                Task waited = Task.Factory.StartNew(() => w.Wait(), TaskCreationOptions.LongRunning);
+                Task cancelled = Task.Factory.StartNew(() => w.Cancel(), TaskCreationOptions.LongRunning);
+                Assert.False(Task.WaitAll(new[] { waited, cancelled }, 200));
+
+                gate.Set();
+
+                Assert.True(Task.WaitAll(new[] { waited, cancelled }, TimeSpan.FromSeconds(10)));
+            });
         }
 
         [Fact]

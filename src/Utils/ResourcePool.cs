@@ -46,7 +46,7 @@ namespace GisCore.Utils
             lock (freeResource)
             {
                 freeResource.Enqueue(resource);
-                System.Threading.Monitor.Pulse(freeResource);
+                System.Threading.Monitor.PulseAll(freeResource);
             }
         }
 
@@ -138,9 +138,9 @@ namespace GisCore.Utils
             }
             lock (freeResource)
             {
-                // Wakes one waiter in Get or Wait; the pulse is sent even when nothing was
-                // requeued.
-                System.Threading.Monitor.Pulse(freeResource);
+                // Wakes every waiter in Get and Wait, since a Wait caller leaves the item free;
+                // the pulse is sent even when nothing was requeued.
+                System.Threading.Monitor.PulseAll(freeResource);
             }
             return succeed;
         }

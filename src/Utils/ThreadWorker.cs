@@ -392,7 +392,7 @@ namespace GisCore.Utils
                 try
                 {
                     System.Threading.Monitor.Enter(obj = _abortLocker, ref lockTaken);
-                    System.Threading.Monitor.Pulse(_abortLocker);
+                    System.Threading.Monitor.PulseAll(_abortLocker);
                 }
                 finally
                 {
