@@ -214,11 +214,13 @@ namespace GisCore.PluginProperties
 
                         if (property.GetType().Equals(type))
                         {
-                            // If the cast gives null, Update(obj) throws, and the remaining
-                            // plugins in this pass are not restored.
+                            // Data that gives null leaves the plugin to the default Update() below.
                             var deseariallized = ObjectUtils.DeserializeXML(type, persisted.Data) as IPluginProperties;
-                            property.Update(deseariallized);
-                            updated = true;
+                            if (deseariallized != null)
+                            {
+                                property.Update(deseariallized);
+                                updated = true;
+                            }
                             break;
                         }
                     }
@@ -277,6 +279,7 @@ namespace GisCore.PluginProperties
                     else
                     {
                         logger.Warn("Configuration is not compatible: DefaultPluginPropertiesConfigurationSection");
+                        config.Sections.Remove(SECTION_NAME);
                     }
 
                     section = new PluginPropertiesManagerSection();
