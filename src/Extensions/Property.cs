@@ -36,7 +36,7 @@ namespace GisCore.Extensions
 
             if (memberExpression != null)
             {
-                if (memberExpression.Expression.NodeType == ExpressionType.MemberAccess)
+                if (memberExpression.Expression != null && memberExpression.Expression.NodeType == ExpressionType.MemberAccess)
                 {
                     // Nested, so we need the full qualified name
                     return GetMemberName(memberExpression.Expression) + "." + memberExpression.Member.Name;

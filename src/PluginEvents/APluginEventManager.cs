@@ -106,6 +106,8 @@ namespace GisCore.PluginEvents
 				Processed = 0;
 				ProcessedInSecond = 0;
 				Notifications = 0;
+				_lastReceived = 0;
+				_lastProcessed = 0;
 			}
 
 			public void Stop()
@@ -126,8 +128,7 @@ namespace GisCore.PluginEvents
 				this.ProcessedInSecond = (Processed - _lastProcessed) / dif;
 				this.ReceivedInSecond = (Received - _lastReceived) / dif;
 
-				// The counters are stored as the new baseline; Reset does not clear this baseline,
-				// so the first rate after a Reset can be negative.
+				// The counters are stored as the new baseline; Reset clears it with the counters.
 				_lastTime = now;
 				_lastProcessed = Processed;
 				_lastReceived = Received;

@@ -346,8 +346,7 @@ namespace GisCore.Utils
                 // Stored so AbortAsync can abort this thread and the Wait methods can tell whether
                 // they run on it.
                 this._thread = System.Threading.Thread.CurrentThread;
-                // Pool threads are reused, so the priority set here carries over to later pool
-                // work.
+                // Pool threads are reused, so the finally below sets the priority back to normal.
                 this._thread.Priority = this.Priority;
 
                 System.Exception exception = null;
@@ -376,6 +375,7 @@ namespace GisCore.Utils
             }
             finally
             {
+                System.Threading.Thread.CurrentThread.Priority = ThreadPriority.Normal;
                 // Release thread object
                 this._thread = null;
 

@@ -27,8 +27,13 @@ namespace GisCore.Extensions.EnumExtensions
 
         private string GetDisplayName(object enumValue)
         {
+            // A combined flags value or an undefined number names no field.
+            var field = EnumType.GetField(enumValue.ToString());
+            if (field == null)
+                return enumValue.ToString();
+
             var displayNameAttribute =
-                EnumType.GetField(enumValue.ToString()).GetCustomAttributes(typeof(EnumDisplayNameAttribute), false).FirstOrDefault
+                field.GetCustomAttributes(typeof(EnumDisplayNameAttribute), false).FirstOrDefault
                 () as EnumDisplayNameAttribute;
 
             if (displayNameAttribute != null)
