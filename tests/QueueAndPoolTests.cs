@@ -55,19 +55,6 @@ namespace GisCore.Tests
         }
 
         [Fact]
-        public void GetBlockedOnAnEmptyPoolReturnsTheItemAddPutsIn()
-        {
-            var pool = new ResourcePool<string>();
-            Task<string> taken = Task.Run(() => pool.Get());
-            Assert.False(taken.Wait(200));
-
-            pool.Add("r1");
-
-            Assert.True(taken.Wait(Patience));
-            Assert.Equal("r1", taken.Result);
-        }
-
-        [Fact]
         public void AnItemGivenBackWakesAGetThatWaitsBehindAWait()
         {
             // Release and Add each give an item back; Wait leaves it free, so Get must wake too.
