@@ -159,11 +159,8 @@ namespace GisCore
             // the abstract getters run only once.
             if (!_isInitialized)
             {
-                bool lockTaken = false;
-                object obj = null;
-                try
+                lock (_locker)
                 {
-                    System.Threading.Monitor.Enter(obj = _locker, ref lockTaken);
                     if (!_isInitialized)
                     {
                         _control = GetRegistrationControl();
@@ -171,10 +168,6 @@ namespace GisCore
                         // Initialized
                         _isInitialized = true;
                     }
-                }
-                finally
-                {
-                    if (lockTaken) System.Threading.Monitor.Exit(obj);
                 }
             }
         }

@@ -127,13 +127,10 @@ namespace GisCore.Utils
             if (this.IsBusy)
             {
                 // このメソッドが呼ばれたスレッドとワーカースレッドが異なる
-                bool lockTaken = false;
-                object obj = null;
-                try
+                lock (this._abortLocker)
                 {
                     // Waiting on the worker thread itself would never end, so the wait is skipped
                     // when Abort is called from inside DoWork.
-                    System.Threading.Monitor.Enter(obj = this._abortLocker, ref lockTaken);
                     if (!System.Threading.Thread.CurrentThread.Equals(this._thread))
                     {
                         // Run pulses this lock after clearing IsBusy; the loop rechecks because a
@@ -143,10 +140,6 @@ namespace GisCore.Utils
                             System.Threading.Monitor.Wait(_abortLocker);
                         }
                     }
-                }
-                finally
-                {
-                    if (lockTaken) System.Threading.Monitor.Exit(obj);
                 }
             }
         }
@@ -181,11 +174,8 @@ namespace GisCore.Utils
             if (this.IsBusy)
             {
                 // このメソッドが呼ばれたスレッドとワーカースレッドが異なる
-                bool lockTaken = false;
-                object obj = null;
-                try
+                lock (this._abortLocker)
                 {
-                    System.Threading.Monitor.Enter(obj = this._abortLocker, ref lockTaken);
                     if (!System.Threading.Thread.CurrentThread.Equals(this._thread))
                     {
                         while (this.IsBusy)
@@ -193,10 +183,6 @@ namespace GisCore.Utils
                             System.Threading.Monitor.Wait(_abortLocker);
                         }
                     }
-                }
-                finally
-                {
-                    if (lockTaken) System.Threading.Monitor.Exit(obj);
                 }
             }
         }
@@ -252,11 +238,8 @@ namespace GisCore.Utils
         {
             if (this.IsBusy)
             {
-                bool lockTaken = false;
-                object obj = null;
-                try
+                lock (this._abortLocker)
                 {
-                    System.Threading.Monitor.Enter(obj = this._abortLocker, ref lockTaken);
                     // Called from the worker thread itself, this returns at once instead of
                     // blocking forever.
                     if (!System.Threading.Thread.CurrentThread.Equals(this._thread))
@@ -266,10 +249,6 @@ namespace GisCore.Utils
                             System.Threading.Monitor.Wait(_abortLocker);
                         }
                     }
-                }
-                finally
-                {
-                    if (lockTaken) System.Threading.Monitor.Exit(obj);
                 }
             }
         }
@@ -387,16 +366,9 @@ namespace GisCore.Utils
 
                 // Workerスレッドの処理が終了したことを
                 // Abortメソッドで待機しているスレッドに伝える
-                bool lockTaken = false;
-                object obj = null;
-                try
+                lock (_abortLocker)
                 {
-                    System.Threading.Monitor.Enter(obj = _abortLocker, ref lockTaken);
                     System.Threading.Monitor.PulseAll(_abortLocker);
-                }
-                finally
-                {
-                    if (lockTaken) System.Threading.Monitor.Exit(obj);
                 }
             }
         }
