@@ -22,18 +22,14 @@ namespace GisCore.Encryption
 
         public static string DecryptString(byte[] value)
         {
-            string result = Encoding.Unicode.GetString(
+            return Encoding.Unicode.GetString(
                 ProtectedData.Unprotect(value, ProcessorId, DataProtectionScope.CurrentUser));
-            
-            return result;
         }
 
         public static byte[] EncryptString(string value)
         {
-            byte[] result = ProtectedData.Protect(
+            return ProtectedData.Protect(
                 Encoding.Unicode.GetBytes(value), ProcessorId, DataProtectionScope.CurrentUser);
-
-            return result;
         }
     }
 }

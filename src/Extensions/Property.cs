@@ -7,26 +7,22 @@ namespace GisCore.Extensions
     {
         public static string GetPropertyName<T>(this T @object, Expression<Func<T, object>> expression)
         {
-            Expression body = expression.Body;
-            return GetMemberName(body);
+            return GetMemberName(expression.Body);
         }
 
         public static string GetPropertyName(this object @object, Expression<Func<object>> expression)
         {
-            Expression body = expression.Body;
-            return GetMemberName(body);
+            return GetMemberName(expression.Body);
         }
 
         public static string GetPropertyName<T>(Expression<Func<T, object>> expression)
         {
-            Expression body = expression.Body;
-            return GetMemberName(body);
+            return GetMemberName(expression.Body);
         }
 
         public static string GetPropertyName(Expression<Func<object>> expression)
         {
-            Expression body = expression.Body;
-            return GetMemberName(body);
+            return GetMemberName(expression.Body);
         }
 
 #pragma warning disable 0168

@@ -22,8 +22,7 @@ namespace GisCore.Utils
         {
             // Throws if value is null or not a bool, so the binding source must be a non-null
             // bool.
-            bool val = (bool)value;
-            return !val;
+            return !(bool)value;
         }
 
         /// <summary>
@@ -38,8 +37,7 @@ namespace GisCore.Utils
         {
             // Inverting twice gives the original value, so the converter works the same in both
             // directions.
-            bool val = (bool)value;
-            return !val;
+            return !(bool)value;
         }
     }
 }

@@ -156,9 +156,7 @@ namespace GisCore.Utils
         {
             var xmlData = SeralizeObjectToXML(objClone, classType, ignoredFields);
 
-            var deserializeXML = DeserializeXML(objClone.GetType(), xmlData);
-
-            return (T)deserializeXML;
+            return (T)DeserializeXML(objClone.GetType(), xmlData);
         }
 
         public static T CloneByXmlSerialization<T>(T objClone) where T : new()
