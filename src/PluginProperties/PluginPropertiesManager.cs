@@ -215,10 +215,10 @@ namespace GisCore.PluginProperties
                         if (property.GetType().Equals(type))
                         {
                             // Data that gives null leaves the plugin to the default Update() below.
-                            var deseariallized = ObjectUtils.DeserializeXML(type, persisted.Data) as IPluginProperties;
-                            if (deseariallized != null)
+                            var deserializedProperties = ObjectUtils.DeserializeXML(type, persisted.Data) as IPluginProperties;
+                            if (deserializedProperties != null)
                             {
-                                property.Update(deseariallized);
+                                property.Update(deserializedProperties);
                                 updated = true;
                             }
                             break;
